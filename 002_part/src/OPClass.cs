@@ -10,7 +10,7 @@ using VectorDraw.Geometry;
 using VectorDraw.Professional.Control;
 using 数据结构;
 
-namespace 自定义实体
+namespace 数据结构
 {
     /// <summary>
     /// The form, document, dataset and calYT are not serialized and are null after deserialization.

@@ -5,7 +5,6 @@ using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Geometry;
 using VectorDraw.Professional.vdCollections;
-using VectorDraw.Professional.vdConstants;
 
 namespace 自定义实体
 {

@@ -6,10 +6,7 @@ using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
 using 数据结构;
 using VectorDraw.Professional.Constants;
-using VectorDraw.Render;
-using VectorDraw.Professional.Actions;
 using VectorDraw.Professional.vdCollections;
-using VectorDraw.Professional.ComponentModel;
 
 
 namespace 自定义实体

@@ -5,10 +5,8 @@ using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.Constants;
 using VectorDraw.Professional.vdPrimaries;
 using VectorDraw.Geometry;
-using VectorDraw.Render;
 using VectorDraw.Professional.vdObjects;
 using 数据结构;
-using 数据处理;
 
 namespace 自定义实体
 {

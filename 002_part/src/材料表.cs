@@ -12,7 +12,7 @@ namespace 自定义实体
     /// Bill of materials drawn as a table. Rows stack upward from the origin: the 1.5-row header
     /// sits at the bottom and row i lies above row i-1.
     /// </summary>
-    public class 材料表:数据结构.BaseClass
+    public class 材料表:BaseClass
     {
         /// <summary>
         /// One bill row. Every column is kept as text, weights included.
