@@ -24,16 +24,22 @@ namespace 大储出图.Tests
             return ((VectorDraw.Professional.Control.VectorDrawBaseControl)form.Controls[0]).ActiveDocument;
         }
 
+        /// <summary>Loads the product's template into a form's drawing, as a caller does.</summary>
+        static vdDocument Loaded(OPClass product, string template)
+        {
+            Form form = FormWithDrawing();
+            product.窗体 = form;
+            product.LoadDoc(DataPath(template));
+            return Document(form);
+        }
+
         [Fact]
         public void RoofLabelsFollowItsValues()
         {
             大储罐顶 roof = new 大储罐顶();
             roof.DataDB = Db();
-            Form form = FormWithDrawing();
-            roof.窗体 = form;
-            roof.LoadDoc(DataPath("大储罐顶.vdml"));
+            vdDocument doc = Loaded(roof, "大储罐顶.vdml");
             roof.Update();
-            vdDocument doc = Document(form);
             vdText diameter = (vdText)doc.FindFromHandle(6);
             Assert.Equal("罐内直径 14000", diameter.TextString);
             Assert.Equal("SR16800", ((vdDimension)doc.FindFromHandle(8)).dimText);
@@ -47,11 +53,8 @@ namespace 大储出图.Tests
         public void RoofCreatesItsCompanionsAndWeighsItsBill()
         {
             大储罐顶 roof = new 大储罐顶();
-            Form form = FormWithDrawing();
-            roof.窗体 = form;
-            roof.LoadDoc(DataPath("大储罐顶.vdml"));
+            var entities = Loaded(roof, "大储罐顶.vdml").ActionLayout.Entities;
             roof.Update();
-            var entities = Document(form).ActionLayout.Entities;
             Assert.Single(entities.OfType<大储罐顶瓜皮板>());
             Assert.Single(entities.OfType<大储罐顶肋>());
             Assert.Single(entities.OfType<大储罐顶切面>());
@@ -66,11 +69,7 @@ namespace 大储出图.Tests
         [Fact]
         public void TemplateTakesTheSettingsOfTheCfgFiles()
         {
-            大储罐顶 roof = new 大储罐顶();
-            Form form = FormWithDrawing();
-            roof.窗体 = form;
-            roof.LoadDoc(DataPath("大储罐顶.vdml"));
-            vdDocument doc = Document(form);
+            vdDocument doc = Loaded(new 大储罐顶(), "大储罐顶.vdml");
             var dims = doc.Layers.FindName("标注");
             Assert.Equal(System.Drawing.Color.Lime.ToArgb(), dims.PenColor.SystemColor.ToArgb());
             Assert.Equal(18, (int)dims.LineWeight);
@@ -86,11 +85,8 @@ namespace 大储出图.Tests
         {
             大储盘梯 stair = new 大储盘梯();
             stair.DataDB = Db();
-            Form form = FormWithDrawing();
-            stair.窗体 = form;
-            stair.LoadDoc(DataPath("大储盘梯.vdml"));
+            vdDocument doc = Loaded(stair, "大储盘梯.vdml");
             stair.Update();
-            vdDocument doc = Document(form);
             Assert.Equal("I20a", stair.材料型号["lzxh"]);
             Assert.Equal("Q235", stair.材料型号["lz"]);
             Assert.Equal("L75x6", stair.材料型号["fsxh"]);
