@@ -106,6 +106,16 @@ namespace 大储出图.Tests
             Form form = FormWithDrawing();
             roof.窗体 = form;
             Assert.NotNull(Document(form).FindFromHandle(6));
+
+            // A product read back from a stream reopens its drawing when given a form.
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            var stream = new System.IO.MemoryStream();
+            formatter.Serialize(stream, roof);
+            stream.Position = 0;
+            大储罐顶 read = (大储罐顶)formatter.Deserialize(stream);
+            form = FormWithDrawing();
+            read.窗体 = form;
+            Assert.NotNull(Document(form).FindFromHandle(6));
         }
 
         [Fact]

@@ -13,8 +13,8 @@ using 数据结构;
 namespace 数据结构
 {
     /// <summary>
-    /// The form, document, dataset and calYT are not serialized and are null after deserialization.
-    /// Setting 窗体 reopens the drawing from the kept FileName.
+    /// The form, document and dataset are not serialized and are null after deserialization;
+    /// calYT is made anew. Setting 窗体 reopens the drawing from the kept FileName.
     /// </summary>
     [Serializable]
     public class OPClass
@@ -52,6 +52,11 @@ namespace 数据结构
         public virtual void InitData()
         {
             calYT = new 扩充哑图();
+        }
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+        {
+            InitData();
         }
 
         /// <summary>

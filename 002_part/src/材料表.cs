@@ -33,7 +33,7 @@ namespace 自定义实体
 	        /// <summary>
 	        /// Reads the form ToString writes. With fewer than seven comma-separated pieces every
 	        /// field stays empty. The trailing comma from ToString adds an empty eighth piece that
-	        /// is ignored.
+	        /// is ignored. %2C and %25 in a piece are read back as a comma and a percent sign.
 	        /// </summary>
 	        public 材料(string content)
 	        {
@@ -41,6 +41,8 @@ namespace 自定义实体
 		        string[] fd = c.Split(',');
 		        if ( fd.Length < 7 )
 			        return;
+		        for (int i = 0; i < fd.Length; i++)
+			        fd[i] = fd[i].Replace("%2C", ",").Replace("%25", "%");
 		        tuhao = fd[0];
 		        mingcheng = fd[1];
 		        shuliang = fd[2];
@@ -50,19 +52,24 @@ namespace 自定义实体
 		        memo = fd[6];
 	        }
 	        /// <summary>
-	        /// Each field ends with a comma, including the last.
+	        /// Each field ends with a comma, including the last. A percent sign or comma inside a
+	        /// field is written as %25 or %2C.
 	        /// </summary>
 	        public override string ToString()
 	        {
 	        	string sd="";
-		        sd +=( tuhao+"," );
-		        sd +=( mingcheng+"," );
-		        sd +=( shuliang+"," );
-		        sd +=( cailiao+"," );
-		        sd +=( danzhong+"," );
-		        sd +=( zongzhong+"," );
-		        sd +=( memo+"," );
+		        sd +=( 转义(tuhao)+"," );
+		        sd +=( 转义(mingcheng)+"," );
+		        sd +=( 转义(shuliang)+"," );
+		        sd +=( 转义(cailiao)+"," );
+		        sd +=( 转义(danzhong)+"," );
+		        sd +=( 转义(zongzhong)+"," );
+		        sd +=( 转义(memo)+"," );
 		        return sd;
+	        }
+	        static string 转义(string field)
+	        {
+		        return (field ?? "").Replace("%", "%25").Replace(",", "%2C");
 	        }
 
 	        public string 图号
@@ -252,7 +259,7 @@ namespace 自定义实体
 
 	        // Divider between the unit and total weight columns. The short horizontal at dy*0.75
 	        // leaves the 质量 (Kg) label below it spanning both.
-	        line1 = Common.DrawLine(new gPoint(width*8/10, dy / 2), new gPoint(width*8/10, dy * (c + 1.5)));
+	        line1 = Common.DrawLine(new gPoint(width*8/10, dy*0.75), new gPoint(width*8/10, dy * (c + 1.5)));
 	        if (l != null)
             {
                 line1.Layer = l;
