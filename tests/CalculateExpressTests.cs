@@ -38,6 +38,20 @@ namespace 大储出图.Tests
             calc.ClearCaiLiao();
             calc.Reset();
             Assert.Equal(0.0, Eval(calc, "JieMianji(\"I20a\")"));
+
+            // A machine that writes decimals with a comma gives the same area.
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                calc.AddCaiLiaoJieMianJi("I20a", 35.578);
+                calc.Reset();
+                Assert.Equal(35.578, (double)Eval(calc, "JieMianji(\"I20a\")"));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

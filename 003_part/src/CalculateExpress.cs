@@ -47,7 +47,7 @@ namespace 数据结构
                 // stays on one case line. A null key matches the empty case, which gives 0.
                 string key = (item.Key ?? "").Replace("\"", "\"\"").Replace("\r", "").Replace("\n", "");
                 sb.AppendLine(" case \"" + key + "\"");
-                sb.AppendLine(" JieMianji =" + item.Value.ToString());
+                sb.AppendLine(" JieMianji =" + item.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
             sb.AppendLine(" case else");
             sb.AppendLine(" JieMianji = 0");
