@@ -173,7 +173,7 @@ namespace 自定义实体
             if (l != null)
             {
                 line1.Layer = l;
-                line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line1.LineType = Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -183,7 +183,7 @@ namespace 自定义实体
 	        if (l != null)
             {
                 line1.Layer = l;
-                line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line1.LineType = Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -195,7 +195,7 @@ namespace 自定义实体
 	        if (l != null)
             {
                 line1.Layer = l;
-                line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line1.LineType = Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -206,7 +206,7 @@ namespace 自定义实体
 	        if (l != null)
             {
                 line1.Layer = l;
-                line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line1.LineType = Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -217,7 +217,7 @@ namespace 自定义实体
 	        if (l != null)
             {
                 line1.Layer = l;
-                line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line1.LineType = Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -228,7 +228,7 @@ namespace 自定义实体
 	        if (l != null)
             {
                 line1.Layer = l;
-                line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line1.LineType = Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -239,7 +239,7 @@ namespace 自定义实体
 	        if (l != null)
             {
                 line1.Layer = l;
-                line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line1.LineType = Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -250,7 +250,7 @@ namespace 自定义实体
 	        if (l != null)
             {
                 line1.Layer = l;
-                line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line1.LineType = Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -263,7 +263,7 @@ namespace 自定义实体
 	        if (l != null)
             {
                 line1.Layer = l;
-                line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line1.LineType = Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -274,7 +274,7 @@ namespace 自定义实体
 	        if (l != null)
             {
                 line1.Layer = l;
-                line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line1.LineType = Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -284,7 +284,7 @@ namespace 自定义实体
 	        if (l != null)
             {
                 line1.Layer = l;
-                line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line1.LineType = Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -295,7 +295,7 @@ namespace 自定义实体
 	        if (l != null)
             {
                 line1.Layer = l;
-                line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line1.LineType = Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -318,7 +318,7 @@ namespace 自定义实体
                 if (l != null)
                 {
                     line1.Layer = l;
-                    line1.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                    line1.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                     line1.LineType = Document.LineTypes.FindName("BYLAYER");
                 }
                 else
@@ -361,14 +361,14 @@ namespace 自定义实体
 	        vdText vdtext = new vdText();
 	        vdtext.WidthFactor = 0.8;
 	        vdtext.TextString = zhongwen;
-	        vdtext.HorJustify = VectorDraw.Professional.Constants.VdConstHorJust.vdTextHorMid;
-	        vdtext.VerJustify = VectorDraw.Professional.Constants.VdConstVerJust.vdTextVerMid;
+	        vdtext.HorJustify = VectorDraw.Professional.Constants.VdConstHorJust.VdTextHorMid;
+	        vdtext.VerJustify = VectorDraw.Professional.Constants.VdConstVerJust.VdTextVerCenter;
 	        vdtext.InsertionPoint = new gPoint(left, dy * ( i + 1) + dy / 2);
 	        vdtext.Height = dy / 3;
             if (lti != null)
             {
                 vdtext.Layer = lti;
-                vdtext.PenColor = new vdColor(vdColor.ColorType.colorByLayer);
+                vdtext.PenColor = new vdColor(vdColor.ColorType.ByLayer);
             }
             else
                 vdtext.PenColor = yellow;

@@ -58,7 +58,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 line.Layer = layer;
-                line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line.LineType = this.Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -71,7 +71,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 line.Layer = layer;
-                line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line.LineType = this.Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -87,7 +87,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 line.Layer = layer;
-                line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line.LineType = this.Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -100,7 +100,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 line.Layer = layer;
-                line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line.LineType = this.Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -121,7 +121,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 text.Layer = layer;
-                text.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                text.PenColor = new vdColor(vdColor.ColorType.ByLayer);
             }
             else
             {
@@ -142,7 +142,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 line.Layer = layer;
-                line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line.LineType = this.Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -158,7 +158,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 line.Layer = layer;
-                line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line.LineType = this.Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -171,7 +171,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 line.Layer = layer;
-                line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line.LineType = this.Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -184,7 +184,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 line.Layer = layer;
-                line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line.LineType = this.Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -196,7 +196,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 line.Layer = layer;
-                line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line.LineType = this.Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -209,7 +209,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 line.Layer = layer;
-                line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line.LineType = this.Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -222,7 +222,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 line.Layer = layer;
-                line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line.LineType = this.Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -234,7 +234,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 line.Layer = layer;
-                line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 line.LineType = this.Document.LineTypes.FindName("BYLAYER");
             }
             else
@@ -259,7 +259,7 @@ namespace 自定义实体
                 if (layer != null)
                 {
                     line.Layer = layer;
-                    line.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                    line.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                     line.LineType = this.Document.LineTypes.FindName("BYLAYER");
                 }
                 else
@@ -319,8 +319,8 @@ namespace 自定义实体
             vdText text;
             text = new vdText();
             text.TextString = zhongwen;
-            text.HorJustify = VdConstHorJust.VdTextHorJustCenter;
-            text.VerJustify = VdConstVerJust.VdTextVerJustUp;
+            text.HorJustify = VdConstHorJust.VdTextHorCenter;
+            text.VerJustify = VdConstVerJust.VdTextVerTop;
             if (yingwen == "")
             {
                 // With no English line, the Chinese text (height ll/3, top-justified) starts half
@@ -339,7 +339,7 @@ namespace 自定义实体
             if (layer != null)
             {
                 text.Layer = layer;
-                text.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                text.PenColor = new vdColor(vdColor.ColorType.ByLayer);
             }
             else
             {
@@ -361,7 +361,7 @@ namespace 自定义实体
                 if (layer != null)
                 {
                     text.Layer = layer;
-                    text.PenColor = new vdColor(vdColor.ColorType.eByLayer);
+                    text.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                 }
                 else
                 {
@@ -372,8 +372,8 @@ namespace 自定义实体
                 if (this.Document.TextStyles.FindName("字母数字") != null)
                     text.Style = this.Document.TextStyles.FindName("字母数字");
               
-                text.HorJustify = VdConstHorJust.VdTextHorJustCenter;
-                text.VerJustify = VdConstVerJust.VdTextVerJustUp;
+                text.HorJustify = VdConstHorJust.VdTextHorCenter;
+                text.VerJustify = VdConstVerJust.VdTextVerTop;
 
                 AddFigure(text);
             }

@@ -55,9 +55,8 @@ namespace VectorDraw.Geometry
 
 namespace VectorDraw.Professional.Constants
 {
-    // Members keep every spelling that the project's files use; equal values mean the same thing.
-    public enum VdConstHorJust { VdTextHorMid = 1, vdTextHorMid = 1, VdTextHorJustCenter = 2, VdTextHorRight = 3 }
-    public enum VdConstVerJust { VdTextVerBase = 0, VdTextVerCenter = 2, vdTextVerMid = 2, VdTextVerJustUp = 3 }
+    public enum VdConstHorJust { VdTextHorMid = 1, VdTextHorCenter = 2, VdTextHorRight = 3 }
+    public enum VdConstVerJust { VdTextVerBase = 0, VdTextVerCenter = 2, VdTextVerTop = 3 }
     public enum VdConstDimType { dimAligned = 1 }
     /// <summary>Line weight in hundredths of a millimetre.</summary>
     public enum VdConstLineWeight { }
@@ -68,7 +67,7 @@ namespace VectorDraw.Professional.vdObjects
     public class vdColor
     {
         /// <summary>A colour either follows its layer or, with no type, is SystemColor.</summary>
-        public enum ColorType { ByLayer = 1, eByLayer = 1, colorByLayer = 1 }
+        public enum ColorType { ByLayer = 1 }
 
         public vdColor(Color color) { SystemColor = color; }
         public vdColor(ColorType type) { Type = type; }
