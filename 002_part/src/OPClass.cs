@@ -247,14 +247,14 @@ namespace 数据结构
                         String line = sr.ReadLine();
                         while (line != null)
                         {
-                            CustomFontStyle clayer = new CustomFontStyle(line);
-                            vdTextstyle v = document.TextStyles.FindName(clayer.Name);
+                            CustomFontStyle cstyle = new CustomFontStyle(line);
+                            vdTextstyle v = document.TextStyles.FindName(cstyle.Name);
                             if (v != null)
                             {
-                                v.FontFile = clayer.TTFFont;
-                                v.BigFontFile = clayer.BigFont;
-                                v.Height = clayer.Height;
-                                v.WidthFactor = clayer.WidthFactor;
+                                v.FontFile = cstyle.TTFFont;
+                                v.BigFontFile = cstyle.BigFont;
+                                v.Height = cstyle.Height;
+                                v.WidthFactor = cstyle.WidthFactor;
                             }
                             line = sr.ReadLine();
                         }

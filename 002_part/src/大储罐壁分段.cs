@@ -13,8 +13,7 @@ namespace 自定义实体
     public class 大储罐壁分段 : BaseClass
     {
         /// <summary>
-        /// Drawing height all courses are scaled to fit; the local of the same name in
-        /// CreateAllfigure holds the real summed height.
+        /// Drawing height all courses are scaled to fit.
         /// </summary>
         double AllHeight = 256;//纵座标尺寸
         List<string> fendai = new List<string>();
@@ -39,18 +38,18 @@ namespace 自定义实体
             // Entry 0 only sets the thickness scale and the last entry is never drawn, so at least
             // one course must lie between them.
             if (fendai.Count < 3) return;
-            double AllHeight = 0;
+            double sumHeight = 0;
             FDInfo fdinfo = new FDInfo();
             for (int i = 1; i < fendai.Count - 1; i++)
             {
                 fdinfo.Content = fendai[i];
-                AllHeight += fdinfo.Height;
+                sumHeight += fdinfo.Height;
             }
             // Scales the summed real course heights to the fixed drawing height; e.g. courses
             // totalling 12800 give 256 / 12800 = 0.02, so a 2000-high course is drawn 40 units
             // tall.
-            double hxs = this.AllHeight / AllHeight;
-            double startArc = 0;
+            double hxs = AllHeight / sumHeight;
+            double startHeight = 0;
             fdinfo.Content = fendai[0];
             // The thickness in entry 0 is drawn 8 units wide; e.g. if it is 16, txs is 0.5 and a
             // 12-thick course is drawn 6 wide.
@@ -58,11 +57,11 @@ namespace 自定义实体
             for (int i = 1; i < fendai.Count - 1; i++)
             {
                 fdinfo.Content = fendai[i];
-                List<vdFigure> flist = CreateFDFigure(startArc, fdinfo, hxs, txs, i);
+                List<vdFigure> flist = CreateFDFigure(startHeight, fdinfo, hxs, txs, i);
                 AddFigures(flist);
                 // Accumulates unscaled heights so each course starts on top of the one below;
                 // scaling happens inside CreateFDFigure.
-                startArc += fdinfo.Height;
+                startHeight += fdinfo.Height;
             }
         }
         /// <summary>

@@ -44,14 +44,14 @@ namespace 自定义实体
         protected override void CreateAllfigure()
         {
             base.CreateAllfigure();
-            // temp is a struct that is reused; each Content assignment re-reads height and
+            // fdinfo is a struct that is reused; each Content assignment re-reads height and
             // thickness from the string, so raw heights are summed here before any scaling.
-            FDInfo temp = new FDInfo();
+            FDInfo fdinfo = new FDInfo();
             double h = 0;
             foreach (string s in fendai)
             {
-                temp.Content = s;
-                h += temp.Height;
+                fdinfo.Content = s;
+                h += fdinfo.Height;
             }
             // The scale factor makes the stacked bands fill exactly AllHeight. For example, two
             // bands 2000 high give h = 4000 and bili = 94 / 4000 = 0.0235, so each band is drawn
@@ -64,10 +64,10 @@ namespace 自定义实体
             {
                 // Re-reading Content resets Height to its raw value before it is scaled, so the
                 // factor is never applied twice.
-                temp.Content = fendai[i - 1];
-                temp.Height *= bili;
-                AddFigures(CreateFDFigure(temp, height, i));
-                height += temp.Height;
+                fdinfo.Content = fendai[i - 1];
+                fdinfo.Height *= bili;
+                AddFigures(CreateFDFigure(fdinfo, height, i));
+                height += fdinfo.Height;
             }
             AddFigures(CreateJG());
             // A vertical reference line at x = 0 runs past the bottom and top of the drawing and
@@ -106,8 +106,7 @@ namespace 自定义实体
             gPoint TopEnd = new gPoint(0, startHeight + fd.Height);
             gPoint end = new gPoint(0, startHeight);
             //设置 起始点 当每三个矩形时重复 
-            int xx = idx % 3;
-            switch (xx)
+            switch (idx % 3)
             {
                 case 0:
                     TopPoint = new gPoint(-AllWidth + L * 2 / 3, startHeight + fd.Height);

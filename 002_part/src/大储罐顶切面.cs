@@ -65,8 +65,8 @@ namespace 自定义实体
             // The rings and the loop bound are those of 大储罐顶肋, counted on both sides of the
             // axis; each rib hangs 肋高 below the plate, along the radius.
             double spacea = arcspace / SR;
-            double temp1 = (outerA - Math.Asin(InnerDia / 2 / SR - Hrib * 2 / SR)) / spacea;
-            for (int i = 1; i < temp1; i++)
+            double ringCount = (outerA - Math.Asin(InnerDia / 2 / SR - Hrib * 2 / SR)) / spacea;
+            for (int i = 1; i < ringCount; i++)
             {
                 double a = innerA + i * spacea;
                 foreach (double ang in new double[] { Math.PI / 2 - a, Math.PI / 2 + a })

@@ -71,10 +71,10 @@ namespace 自定义实体
             double spacea = arcspace / SR;
             // Angular span from the inner edge, lowered by twice the rib height, to the outer rim.
             // With the defaults this is asin(7660/16800) − asin(880/16800) ≈ 0.4734 − 0.0524 ≈
-            // 0.421 rad, so temp1 ≈ 6.43 and cnt = 6.
+            // 0.421 rad, so ringCount ≈ 6.43 and cnt = 6.
             double totalAng = System.Math.Asin(OuterDia / 2 / SR) - System.Math.Asin(InnerDia / 2 / SR - Hrib * 2 / SR);
-            double temp1 = totalAng / spacea;
-            int cnt = (int)System.Math.Floor(temp1);
+            double ringCount = totalAng / spacea;
+            int cnt = (int)System.Math.Floor(ringCount);
             // Drawn radii are spread evenly between startR and endR, not scaled from the real
             // radii: (185.96 − 22.11) / 6 ≈ 27.31 per rib. When cnt is zero this double division
             // gives infinity.
@@ -88,9 +88,9 @@ namespace 自定义实体
             // and the band for i = cnt lands on endR.
             double drawR = startR;
             gPoint center = new gPoint();
-            // The bound is the fractional temp1. The loop runs cnt times, or cnt − 1 times when
-            // temp1 is a whole number.
-            for (int i = 1; i < temp1; i++)
+            // The bound is the fractional ringCount. The loop runs cnt times, or cnt − 1 times when
+            // ringCount is a whole number.
+            for (int i = 1; i < ringCount; i++)
             {
                 vdFigures.vdArc figarc;
                 drawR += overlapInc;

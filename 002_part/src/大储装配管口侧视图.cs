@@ -114,8 +114,8 @@ namespace 自定义实体
                  if (dAng <= 90 || dAng >= 270)
                      gks.RemoveAt(i);
              }
-             vdLayer layer0 = Document.Layers.FindName(this.layer1);
-             vdLayer layer1 = Document.Layers.FindName(this.layer2);
+             vdLayer lineLayer = Document.Layers.FindName(this.layer1);
+             vdLayer dimLayer = Document.Layers.FindName(this.layer2);
 
              gPoint pt;
              vdColor cl0 = new vdColor(Color.Lime);
@@ -130,11 +130,11 @@ namespace 自定义实体
                  double dAngle = (90 - gk.方位角) / 180 * Math.PI; 
                  // 公称尺寸 must be numeric text, or double.Parse throws. Up to 200 gives marker
                  // radius 1, 500 and above gives 2.5, and anything between gives 1.5.
-                 double dw2 = double.Parse(gk.公称尺寸);
+                 double size = double.Parse(gk.公称尺寸);
                  double r = 1;
-                 if (dw2 <= 200)
+                 if (size <= 200)
                      r = 1;
-                 else if (dw2 >= 500)
+                 else if (size >= 500)
                      r = 2.5;
                  else
                      r = 1.5;
@@ -161,9 +161,9 @@ namespace 自定义实体
                     
                      // If the named layer is missing, a fixed colour is set directly so the marker
                      // still shows.
-                     if (layer0 != null)
+                     if (lineLayer != null)
                      {
-                         vdr.Layer = layer0;
+                         vdr.Layer = lineLayer;
                          vdr.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                          vdr.LineType = Document.LineTypes.FindName("BYLAYER");
                      }
@@ -177,9 +177,9 @@ namespace 自定义实体
                
                  vdCircle vdc = new vdCircle();
                  vdc.Radius = fR;
-                 if (layer1 != null)
+                 if (dimLayer != null)
                  {
-                     vdc.Layer = layer1;
+                     vdc.Layer = dimLayer;
                      vdc.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                      vdc.LineType = Document.LineTypes.FindName("BYLAYER");
                  }
@@ -207,9 +207,9 @@ namespace 自定义实体
                  {
                      //绘制线段
                      vdLine vl = Common.DrawLine(pt - new gPoint(r, 0), vdc.Center + new gPoint(fR, 0));
-                     if (layer1 != null)
+                     if (dimLayer != null)
                      {
-                         vl.Layer = layer1;
+                         vl.Layer = dimLayer;
                          vl.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                          vl.LineType = Document.LineTypes.FindName("BYLAYER");
                      }
@@ -223,9 +223,9 @@ namespace 自定义实体
                      // 0). The text shows the unscaled 距离.
                      gPoint pt3 = new gPoint(pt2.x, 0);
                      vdDimension vdn = Common.AddVDimension(pt2, pt3, gPoint.MidPoint(pt2, pt3), gk.距离.ToString(), Document);
-                     if (layer1 != null)
+                     if (dimLayer != null)
                      {
-                         vdn.Layer = layer1;
+                         vdn.Layer = dimLayer;
                          vdn.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                      }
                      else
@@ -238,8 +238,8 @@ namespace 自定义实体
 
         private void DrawGB(List<管口> gks)
         {
-            vdLayer layer0 = Document.Layers.FindName(this.layer1);
-            vdLayer layer1 = Document.Layers.FindName(this.layer2);
+            vdLayer lineLayer = Document.Layers.FindName(this.layer1);
+            vdLayer dimLayer = Document.Layers.FindName(this.layer2);
             //需要绘制的管口
             double scaleV = AllHeight / this.Height;
             gPoint pt;
@@ -265,9 +265,9 @@ namespace 自定义实体
                 
                 vdCircle vdc = new vdCircle();
                 vdc.Radius = fR;
-                if (layer1 != null)
+                if (dimLayer != null)
                 {
-                    vdc.Layer = layer1;
+                    vdc.Layer = dimLayer;
                     vdc.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                     vdc.LineType = Document.LineTypes.FindName("BYLAYER");
                 }
@@ -294,9 +294,9 @@ namespace 自定义实体
                 {
                     //绘制线段
                     vdLine vl = Common.DrawLine(new gPoint(AllWidth, vdc.Center.y), vdc.Center - new gPoint(fR, 0));
-                    if (layer1 != null)
+                    if (dimLayer != null)
                     {
-                        vl.Layer = layer1;
+                        vl.Layer = dimLayer;
                         vl.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                         vl.LineType = Document.LineTypes.FindName("BYLAYER");
                     }
@@ -308,9 +308,9 @@ namespace 自定义实体
                     gPoint pt2 = gPoint.MidPoint(vl.StartPoint, vl.EndPoint);
                     gPoint pt3 = new gPoint(AllWidth, 0);
                     vdDimension vdn = Common.AddVDimension(pt2, pt3, new gPoint(pt2.x, pt2.y/2),  gk.距离.ToString(), Document);
-                    if (layer1 != null)
+                    if (dimLayer != null)
                     {
-                        vdn.Layer = layer1;
+                        vdn.Layer = dimLayer;
                         vdn.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                     }
                     else
@@ -327,8 +327,8 @@ namespace 自定义实体
         /// <param name="gks"></param>
         private void DrawGD(List<管口> gks)
         {
-            vdLayer layer0 = Document.Layers.FindName(this.layer1);
-            vdLayer layer1 = Document.Layers.FindName(this.layer2);
+            vdLayer lineLayer = Document.Layers.FindName(this.layer1);
+            vdLayer dimLayer = Document.Layers.FindName(this.layer2);
 
             // D must be nonzero. With the defaults, a radius of 7000 maps to half of AllWidth.
             double scaleH = AllWidth / D;
@@ -362,9 +362,9 @@ namespace 自定义实体
                 dw = D / 2 /gk.距离 * 10;
                 vdCircle vdc = new vdCircle();
                 vdc.Radius = fR;
-                if (layer1 != null)
+                if (dimLayer != null)
                 {
-                    vdc.Layer = layer1;
+                    vdc.Layer = dimLayer;
                     vdc.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                     vdc.LineType = Document.LineTypes.FindName("BYLAYER");
                 }
@@ -393,9 +393,9 @@ namespace 自定义实体
                     double dw2 = Math.Tan(Math.Asin( gk.距离 *scaleH / 184)) * gk.距离*scaleH/2;
                     gPoint pt1 = new gPoint(vdc.Center.x, totalHeight - dw2);
                     vdLine vl = Common.DrawLine(vdc.Center - new gPoint(0,fR), pt1);
-                    if (layer1 != null)
+                    if (dimLayer != null)
                     {
-                        vl.Layer = layer1;
+                        vl.Layer = dimLayer;
                         vl.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                         vl.LineType = Document.LineTypes.FindName("BYLAYER");
                     }
@@ -407,9 +407,9 @@ namespace 自定义实体
                     gPoint pt3 = new gPoint(AllWidth / 2, pt2.y);
                     vdDimension vdn = Common.AddHDimension(pt2, pt3, new gPoint(pt2.x/ 2, pt2.y) , gk.距离.ToString(), Document);
                     vdn.UsingDefaultTextPosition = true;
-                    if (layer1 != null)
+                    if (dimLayer != null)
                     {
-                        vdn.Layer = layer1;
+                        vdn.Layer = dimLayer;
                         vdn.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                         vdn.LineType = Document.LineTypes.FindName("BYLAYER");
                     }

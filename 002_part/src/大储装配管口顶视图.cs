@@ -92,7 +92,7 @@ namespace 自定义实体
         /// <param name="i"></param>
         private void DrawGuanBi(管口 gk, int i)
         {
-            vdLayer vc1 = Document.Layers.FindName(layer1);
+            vdLayer circleLayer = Document.Layers.FindName(layer1);
             vdLayer layerline = Document.Layers.FindName(layer2);
             gPoint center = new gPoint();
 
@@ -202,7 +202,7 @@ namespace 自定义实体
         /// <param name="i"></param>
         private void DrawGuanDing(管口 gk, int i)
         {
-            vdLayer vc1 = Document.Layers.FindName(layer1);
+            vdLayer circleLayer = Document.Layers.FindName(layer1);
             vdLayer layerline = Document.Layers.FindName(layer2);
             gPoint center = new gPoint();
 
@@ -238,9 +238,9 @@ namespace 自定义实体
             {
                 c = new vdCircle();
                 c.Radius = r;
-                if (vc1 != null)
+                if (circleLayer != null)
                 {
-                    c.Layer = vc1;
+                    c.Layer = circleLayer;
                     c.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                     c.LineType = Document.LineTypes.FindName("BYLAYER");
                 }
@@ -324,7 +324,7 @@ namespace 自定义实体
         /// <param name="i"></param>
         private void DrawGuanDingZX(管口 gk, int i)
         {
-            vdLayer vc1 = Document.Layers.FindName(layer1);
+            vdLayer circleLayer = Document.Layers.FindName(layer1);
             vdLayer layerline = Document.Layers.FindName(layer2);
             gPoint center = new gPoint();
 
@@ -375,9 +375,9 @@ namespace 自定义实体
             {
                 c = new vdCircle();
                 c.Radius = r;
-                if (vc1 != null)
+                if (circleLayer != null)
                 {
-                    c.Layer = vc1;
+                    c.Layer = circleLayer;
                     c.PenColor = new vdColor(vdColor.ColorType.ByLayer);
                     c.LineType = Document.LineTypes.FindName("BYLAYER");
                 }

@@ -110,7 +110,7 @@ namespace 自定义实体
         }
 
 	    double width = 200.0;
-	    List<材料> cailia = new List<材料>();
+	    List<材料> cailiao = new List<材料>();
 
         public 材料表()
         {
@@ -130,9 +130,9 @@ namespace 自定义实体
         {
 	        base.Serialize(serializer);
 	        serializer.Serialize(width, "width");
-	        for(int i = 0; i < cailia.Count; i++)
+	        for(int i = 0; i < cailiao.Count; i++)
 	        {
-		        serializer.Serialize(cailia[i].ToString(), "cailiao" + i.ToString());
+		        serializer.Serialize(cailiao[i].ToString(), "cailiao" + i.ToString());
 	        }
         }
 
@@ -145,7 +145,7 @@ namespace 自定义实体
             else if (fieldname.StartsWith("cailiao"))
             {
                 // Any field name starting with "cailiao" is taken as a row.
-                cailia.Add(new 材料((string)value));
+                cailiao.Add(new 材料((string)value));
             }
             else
                 return false;
@@ -161,7 +161,7 @@ namespace 自定义实体
             vdLayer l = Document.Layers.FindName(layer1);
 	        vdLayer lt = Document.Layers.FindName(layerText);
 	        base.CreateAllfigure();
-	        int c = cailia.Count;
+	        int c = cailiao.Count;
 	        double dy = width / 25.0;
 	        vdColor green = new vdColor(System.Drawing.Color.Lime);
 	        vdColor red = new vdColor(System.Drawing.Color.Red);
@@ -326,7 +326,7 @@ namespace 自定义实体
 		        drawText(i - 0.5, width / 20, i.ToString());
 
 		        // 显示列的内容
-		        材料表.材料 cl=cailia[i - 1];
+		        材料表.材料 cl=cailiao[i - 1];
 		        drawText(i - 0.5,width/5, cl.图号);
 		        drawText(i - 0.5, width * 4.25 /10, cl.名称);
 		        drawText(i - 0.5,width*5.75/10, cl.数量);
@@ -344,7 +344,7 @@ namespace 自定义实体
         }
         public List<材料> 材料组
         {
-	        get { return cailia; }
+	        get { return cailiao; }
         }
         /// <summary>
         /// i is a row position, and text is centred at dy*(i + 1.5). So i - 0.5 centres it in row
@@ -402,7 +402,7 @@ namespace 自定义实体
             get
             {
                 double dy = width / 25;
-                return dy * (cailia.Count + 1.5);
+                return dy * (cailiao.Count + 1.5);
             }
         }
 
