@@ -20,7 +20,7 @@ namespace 自定义实体
 	    double ntc = 200.0;
 	    double l = 820.0;
 	    double jhz = 4.0;
-	    double jhy = 5.0F;
+	    double jhy = 5.0;
 	    double pta = 710.0;
 	    double ln = 250.0;
 

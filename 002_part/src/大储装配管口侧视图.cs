@@ -118,7 +118,6 @@ namespace 自定义实体
              vdLayer dimLayer = Document.Layers.FindName(this.layer2);
 
              gPoint pt;
-             vdColor cl0 = new vdColor(Color.Lime);
              vdColor cl1 = new vdColor(Color.Yellow);
              vdColor cl2 = new vdColor(Color.Red);
              double dw = 15;
@@ -238,12 +237,9 @@ namespace 自定义实体
 
         private void DrawGB(List<管口> gks)
         {
-            vdLayer lineLayer = Document.Layers.FindName(this.layer1);
             vdLayer dimLayer = Document.Layers.FindName(this.layer2);
             //需要绘制的管口
             double scaleV = AllHeight / this.Height;
-            gPoint pt;
-            vdColor cl0 = new vdColor(Color.Lime);
             vdColor cl1 = new vdColor(Color.Yellow);
             vdColor cl2 = new vdColor(Color.Red);
 
@@ -327,14 +323,11 @@ namespace 自定义实体
         /// <param name="gks"></param>
         private void DrawGD(List<管口> gks)
         {
-            vdLayer lineLayer = Document.Layers.FindName(this.layer1);
             vdLayer dimLayer = Document.Layers.FindName(this.layer2);
 
             // D must be nonzero. With the defaults, a radius of 7000 maps to half of AllWidth.
             double scaleH = AllWidth / D;
 
-            gPoint pt;
-            vdColor cl0 = new vdColor(Color.Lime);
             vdColor cl1 = new vdColor(Color.Yellow);
             vdColor cl2 = new vdColor(Color.Red);
 

@@ -92,13 +92,10 @@ namespace 自定义实体
         /// <param name="i"></param>
         private void DrawGuanBi(管口 gk, int i)
         {
-            vdLayer circleLayer = Document.Layers.FindName(layer1);
             vdLayer layerline = Document.Layers.FindName(layer2);
             gPoint center = new gPoint();
 
             vdColor co = new vdColor(System.Drawing.Color.Lime);
-
-            vdColor co1 = new vdColor(System.Drawing.Color.Yellow);
 
             vdColor co2 = new vdColor(System.Drawing.Color.Red);
 
@@ -211,7 +208,7 @@ namespace 自定义实体
             vdColor co1 = new vdColor(System.Drawing.Color.Yellow);
             vdColor co2 = new vdColor(System.Drawing.Color.Red);
 
-            vdCircle c = new vdCircle();
+            vdCircle c;
 
             double radian = (90 - gk.方位角) * Math.PI / 180d;
 
@@ -333,11 +330,10 @@ namespace 自定义实体
             vdColor co1 = new vdColor(System.Drawing.Color.Yellow);
             vdColor co2 = new vdColor(System.Drawing.Color.Red);
 
-            vdCircle c = new vdCircle();
+            vdCircle c;
 
             double radian = (90 - gk.方位角) * Math.PI / 180d;
 
-            double div = CRad / (D / 2d);
             double size = double.Parse(gk.公称尺寸);
             double r = 1d;
             // Centre nozzles get a fixed radius by size band (≤200, 200–500, ≥500), not scaled by

@@ -37,8 +37,7 @@ namespace 自定义实体
 	        /// </summary>
 	        public 材料(string content)
 	        {
-		        string c = content;
-		        string[] fd = c.Split(',');
+		        string[] fd = content.Split(',');
 		        if ( fd.Length < 7 )
 			        return;
 		        for (int i = 0; i < fd.Length; i++)
@@ -159,16 +158,13 @@ namespace 自定义实体
         protected override void CreateAllfigure()
         {
             vdLayer l = Document.Layers.FindName(layer1);
-	        vdLayer lt = Document.Layers.FindName(layerText);
 	        base.CreateAllfigure();
 	        int c = cailiao.Count;
 	        double dy = width / 25.0;
-	        vdColor green = new vdColor(System.Drawing.Color.Lime);
 	        vdColor red = new vdColor(System.Drawing.Color.Red);
-	        vdColor yellow = new vdColor(System.Drawing.Color.Yellow);
 
 	        // 列分隔符号
-	        vdLine line1 = Common.DrawLine(new gPoint( 0F, 0  ), new gPoint(0, dy* (c + 1.5)));
+	        vdLine line1 = Common.DrawLine(new gPoint( 0, 0  ), new gPoint(0, dy* (c + 1.5)));
 
             if (l != null)
             {
@@ -356,7 +352,6 @@ namespace 自定义实体
 	        vdLayer lti = Document.Layers.FindName(layerText);
 	        double dy = width / 25.0;
 	        vdColor yellow = new vdColor(System.Drawing.Color.Yellow);
-	        vdColor red = new vdColor(System.Drawing.Color.Red);
 
 	        vdText vdtext = new vdText();
 	        vdtext.WidthFactor = 0.8;
@@ -387,7 +382,6 @@ namespace 自定义实体
 	        double dy = width / 25;
             i += 1.5;
 	        vdColor yellow = new vdColor(System.Drawing.Color.Yellow);
-	        vdColor red = new vdColor(System.Drawing.Color.Red);
 	        vdLine line2 = Common.DrawLine(new gPoint( 0, dy * (i) ), new gPoint( width , dy * (i) ));
 	        line2.PenColor = yellow;
 	        AddFigure(line2);

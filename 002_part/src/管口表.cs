@@ -46,7 +46,6 @@ namespace 自定义实体
             // Row height is tied to width, so every row, line position and text size below scales
             // with width / 20.
             ll = width / 20;
-            vdColor TextColor = new vdColor(Color.Lime);
             vdColor LineColor = new vdColor(Color.Red);
             vdColor col = new vdColor(Color.Yellow);
             vdLine line;
@@ -314,7 +313,6 @@ namespace 自定义实体
             double ll;
             ll = width / 20;
             vdColor TextColor = new vdColor(Color.Yellow);
-            vdColor LineColor = new vdColor(Color.Red);
 
             vdText text;
             text = new vdText();
@@ -394,7 +392,6 @@ namespace 自定义实体
             // and drawline(n) is the bottom of nozzle row n.
             i += 2;
             vdColor TextColor = new vdColor(Color.Yellow);
-            vdColor LineColor = new vdColor(Color.Red);
             vdLine line;
             line = Common.DrawLine(new gPoint(0, -ll * i), new gPoint(width, -ll * i));
             line.PenColor = TextColor;

@@ -30,10 +30,8 @@ namespace 数据结构
             // This drops all code, including variables added through SetVar, so the helpers below
             // are added again every time.
             SC.Reset();
-            string code = "function arcsin(x) \r\n arcsin=Atn(X / Sqr(-X * X + 1)) \r\n end function";
-            SC.AddCode(code);
-            code = "pi=4*atn(1) ";
-            SC.AddCode(code);
+            SC.AddCode("function arcsin(x) \r\n arcsin=Atn(X / Sqr(-X * X + 1)) \r\n end function");
+            SC.AddCode("pi=4*atn(1) ");
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("function JieMianji(cailiao)");
             sb.AppendLine("select case cailiao");
