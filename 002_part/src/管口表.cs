@@ -265,28 +265,28 @@ namespace 自定义实体
                 {
                     line.PenColor = col;
                 }
-                string[] tt;
+                string[] parts;
                 // Row i shows guankou[i - 1], since row 0 is the header.
-                管口 gg = guankou[i-1];
+                管口 gk = guankou[i-1];
                 // Each field holds "Chinese;English". Splitting an empty string yields one empty
                 // element, so a missing part draws nothing. Parts after the second are ignored.
-                tt = gg.符号.Split(';');
-                drawText(i, width / 20,tt.Length>0? tt[0]:"",tt.Length>1? tt[1]:"");
+                parts = gk.符号.Split(';');
+                drawText(i, width / 20,parts.Length>0? parts[0]:"",parts.Length>1? parts[1]:"");
 
-                tt = gg.公称尺寸.Split(';');
-                drawText(i, width * 3 / 20, tt.Length > 0 ? tt[0] : "", tt.Length > 1 ? tt[1] : "");
-                tt = gg.公称压力.Split(';');
-                drawText(i, width * 5 / 20, tt.Length > 0 ? tt[0] : "", tt.Length > 1 ? tt[1] : "");
-                tt = gg.连接标准.Split(';');
-                drawText(i, width * 7 / 20, tt.Length > 0 ? tt[0] : "", tt.Length > 1 ? tt[1] : "");
-                tt = gg.法兰型式.Split(';');
-                drawText(i, width * 9 / 20, tt.Length > 0 ? tt[0] : "", tt.Length > 1 ? tt[1] : "");
-                tt = gg.连接面型式.Split(';');
-                drawText(i, width * 11 / 20, tt.Length > 0 ? tt[0] : "", tt.Length > 1 ? tt[1] : "");
-                tt = gg.用途.Split(';');
-                drawText(i, width * 14.5 / 20, tt.Length > 0 ? tt[0] : "", tt.Length > 1 ? tt[1] : "");
-                tt = gg.中心线.Split(';');
-                drawText(i, width * 18.5 / 20, tt.Length > 0 ? tt[0] : "", tt.Length > 1 ? tt[1] : "");
+                parts = gk.公称尺寸.Split(';');
+                drawText(i, width * 3 / 20, parts.Length > 0 ? parts[0] : "", parts.Length > 1 ? parts[1] : "");
+                parts = gk.公称压力.Split(';');
+                drawText(i, width * 5 / 20, parts.Length > 0 ? parts[0] : "", parts.Length > 1 ? parts[1] : "");
+                parts = gk.连接标准.Split(';');
+                drawText(i, width * 7 / 20, parts.Length > 0 ? parts[0] : "", parts.Length > 1 ? parts[1] : "");
+                parts = gk.法兰型式.Split(';');
+                drawText(i, width * 9 / 20, parts.Length > 0 ? parts[0] : "", parts.Length > 1 ? parts[1] : "");
+                parts = gk.连接面型式.Split(';');
+                drawText(i, width * 11 / 20, parts.Length > 0 ? parts[0] : "", parts.Length > 1 ? parts[1] : "");
+                parts = gk.用途.Split(';');
+                drawText(i, width * 14.5 / 20, parts.Length > 0 ? parts[0] : "", parts.Length > 1 ? parts[1] : "");
+                parts = gk.中心线.Split(';');
+                drawText(i, width * 18.5 / 20, parts.Length > 0 ? parts[0] : "", parts.Length > 1 ? parts[1] : "");
             }
 
 
@@ -448,24 +448,24 @@ namespace 自定义实体
         public 管口(string content)
         {
             // No field may contain '~', or every later field shifts by one on reading.
-            string[] temp = content.Split('~');
+            string[] fields = content.Split('~');
             // A line with fewer than 11 tilde-separated fields keeps every default: empty strings,
             // "全平面", "罐壁", and zero distance and angle.
-            if (temp.Length < 11) return;
-            fuhao = temp[0];
-            gongchengchicun = temp[1];
-            gongchengyali = temp[2];
-            lianjiebiaozhun = temp[3];
-            falanxingshi = temp[4];
-            yongtu = temp[5];
-            zhongxinxian = temp[6];
-            lianjiemianxingshi = temp[7];
-            position = temp[8];
+            if (fields.Length < 11) return;
+            fuhao = fields[0];
+            gongchengchicun = fields[1];
+            gongchengyali = fields[2];
+            lianjiebiaozhun = fields[3];
+            falanxingshi = fields[4];
+            yongtu = fields[5];
+            zhongxinxian = fields[6];
+            lianjiemianxingshi = fields[7];
+            position = fields[8];
             // double.Parse and double.ToString both use the current culture, so a line must be
             // read under the culture that wrote it. A malformed number throws here, after the
             // string fields have already been assigned.
-            pL = double.Parse(temp[9]);
-            angle = double.Parse(temp[10]);
+            pL = double.Parse(fields[9]);
+            angle = double.Parse(fields[10]);
 
         }
         public override string ToString()
